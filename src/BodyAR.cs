@@ -1,5 +1,4 @@
 using UnityEngine;
-using ARLibraryTest;
 
 public class BodyAR : MonoBehaviour
 {

@@ -6,7 +6,6 @@ using DG.Tweening;
 using UnityEngine.UI;
 using Lean.Touch;
 using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 
 using RandomGG = UnityEngine.Random;
 using JsonUtility = UnityEngine.JsonUtility;

@@ -1,4 +1,3 @@
-using RoboRyanTron.Unite2017.Events.Base;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -342,9 +341,9 @@ public class EditorModels : MonoBehaviour
         SetBoneMaterial();
         selectedPart = bodyParts[partSelectionIndex];
         selectedPart.Select(false);
-        if (viewMode == ViewMode.bark)
+        if (viewMode == ViewMode.editor)
         {
-            // The entry label is updated only in bark mode.
+            // The entry label is updated only in editor mode.
             EditorUI.instance.SetEntrylabel(partSelectionIndex, bodyParts.Count);
         }
     }

@@ -168,6 +168,7 @@ public enum BodyTypes
 }
 public enum CameraMode
 {
+    none,
     move,
     rotate
 }

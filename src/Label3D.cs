@@ -1,4 +1,3 @@
-using RoboRyanTron.Unite2017.Events.Base;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -64,7 +63,7 @@ public class Label3D : MonoBehaviour
         // Starts as true. Only HideFromView sets it, and ShowFromView does not clear it.
         hidden = true;
 
-        if (part.viewMode == ViewMode.augmentedReality || part.viewMode == ViewMode.bark)
+        if (part.viewMode == ViewMode.augmentedReality || part.viewMode == ViewMode.editor)
         {
             HideFromView();
         }
@@ -141,7 +140,7 @@ public class Label3D : MonoBehaviour
 
     private void OnMouseDown()
     {
-        if (part.viewMode == ViewMode.bark)
+        if (part.viewMode == ViewMode.editor)
         {
             isDragging = true;
             // Camera movement is off during the drag so the same pointer motion does not also move
@@ -152,7 +151,7 @@ public class Label3D : MonoBehaviour
 
     void OnMouseUp()
     {
-        if (part.viewMode == ViewMode.bark)
+        if (part.viewMode == ViewMode.editor)
         {
             isDragging = false;
             // The local position is saved only on release, so positions in the middle of a drag
