@@ -40,7 +40,7 @@ public class BodyAR : MonoBehaviour
         {
             case BodyTypes.skeleton:
                 {
-                    if (selectedBodyType != BodyTypes.none)
+                    if (selectedBodyType != BodyTypes.skeleton)
                         LoadData("skeleton");
 
                     EditorModels.instance.ActivateModel(bodyType, labelStructure, ViewMode.augmentedReality, 

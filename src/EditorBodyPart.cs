@@ -145,7 +145,7 @@ public class EditorBodyPart : MonoBehaviour
 
     public void SetMesh(Mesh mesh)
     {
-
+        meshCollider.sharedMesh = mesh;
     }
 
     public void Select(bool value)
