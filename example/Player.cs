@@ -194,7 +194,7 @@ public class Player
                 Console.WriteLine($"{type.Name}.{name} = {Format(value)}");
                 if (value is Material material)
                     foreach (var entry in material.floats)
-                        Console.WriteLine($"{type.Name}.{name}.{Shader.properties[entry.Key]} = {entry.Value.ToString(Inv)}");
+                        Console.WriteLine($"{type.Name}.{name}.{Shader.properties[entry.Key]} = {Format(entry.Value)}");
             }
         }
     }
@@ -206,7 +206,7 @@ public class Player
     {
         null => "null",
         Object o => o ? o.name : "null",
-        float f => f.ToString(Inv),
+        float f => f.ToString("0.###", Inv),
         _ => System.Convert.ToString(value, Inv),
     };
 }
