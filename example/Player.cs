@@ -13,6 +13,7 @@ public class Player
 {
     public const float Frame = 1f / 30;
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+    int loadsShown;
 
     public Player()
     {
@@ -24,13 +25,25 @@ public class Player
 
     public void Step(int frames = 1)
     {
-        for (int i = 0; i < frames; i++) Engine.Step(Frame);
+        for (int i = 0; i < frames; i++)
+        {
+            Engine.Step(Frame);
+            ShowLoad();
+        }
     }
 
-    static void Load(int index)
+    void Load(int index)
     {
         SceneManager.LoadScene(index);
         SceneManager.LoadPending();
+        ShowLoad();
+    }
+
+    void ShowLoad()
+    {
+        if (SceneManager.loads == loadsShown) return;
+        loadsShown = SceneManager.loads;
+        Console.WriteLine($"scene {SceneManager.active}");
     }
 
     // Runs one command line: echoes it, then prints what it caused.
@@ -43,7 +56,7 @@ public class Player
         {
             switch (a[0])
             {
-                case "scene": Load(int.Parse(a[1])); Console.WriteLine($"scene {a[1]}"); break;
+                case "scene": Load(int.Parse(a[1])); break;
                 case "wait": Step((int)Math.Round(F(a[1]) * 30)); break;
                 case "click": Click(Need(a[1]), a[1]); break;
                 case "slide": Slide(Need(a[1]), a[1], F(a[2])); break;

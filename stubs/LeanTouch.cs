@@ -7,7 +7,7 @@ namespace Lean.Touch
     public class LeanCameraMove : MonoBehaviour
     {
         // World units the camera moves for one pixel of drag.
-        public float Sensitivity = 0.01f;
+        const float Sensitivity = 0.01f;
 
         public bool hasMoved { get; private set; }
 

@@ -160,7 +160,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
         public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
@@ -187,7 +186,7 @@ namespace UnityEngine
             released.Clear();
             touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
             for (int i = 0; i < touches.Count; i++)
-                touches[i] = new Touch { fingerId = touches[i].fingerId, position = touches[i].position, phase = TouchPhase.Stationary };
+                touches[i] = new Touch { position = touches[i].position, phase = TouchPhase.Stationary };
         }
     }
 
@@ -212,6 +211,7 @@ namespace UnityEngine.SceneManagement
         // The build list: the host registers one composer a scene.
         internal static readonly List<Action> scenes = new List<Action>();
         static int pending = -1;
+        internal static int active = -1, loads;
 
         public static void LoadScene(int sceneBuildIndex) => pending = sceneBuildIndex;
 
@@ -223,6 +223,8 @@ namespace UnityEngine.SceneManagement
             pending = -1;
             foreach (var go in Engine.objects.Where(o => o.transform.parent == null).ToList())
                 Object.Destroy(go);
+            active = index;
+            loads++;
             Engine.Compose(scenes[index]);
         }
     }

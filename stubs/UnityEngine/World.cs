@@ -61,9 +61,8 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
-        internal override Bounds? worldBounds => new Bounds(center, size).PlacedBy(transform);
+        internal override Bounds? worldBounds => new Bounds(Vector3.zero, size).PlacedBy(transform);
     }
 
     public class MeshCollider : Collider
@@ -95,7 +94,7 @@ namespace UnityEngine
         public bool useWorldSpace { get; set; }
         public Color endColor { get; set; }
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
-        public Vector3 GetPosition(int index) => positions[index];
+        internal Vector3 GetPosition(int index) => positions[index];
     }
 
     public class MeshFilter : Component
@@ -131,15 +130,9 @@ namespace UnityEngine
     public class Material : Object
     {
         internal readonly Dictionary<int, float> floats = new Dictionary<int, float>();
-        public Shader shader { get; }
-
-        public Material(Shader shader)
-        {
-            this.shader = shader;
-        }
+        public Material(Shader shader) { }
 
         public void SetFloat(int nameID, float value) => floats[nameID] = value;
-        public float GetFloat(int nameID) => floats.TryGetValue(nameID, out float v) ? v : 0f;
     }
 
     public enum ForceMode { Acceleration = 5 }
