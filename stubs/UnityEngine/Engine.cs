@@ -65,20 +65,19 @@ namespace UnityEngine
         }
 
         // Calls a message method found by name, public or private; only the most derived declaration runs.
-        internal static object Send(Component c, string message, params object[] args)
+        internal static void Send(Component c, string message)
         {
             var key = (c.GetType(), message);
             if (!messages.TryGetValue(key, out MethodInfo m))
             {
                 for (Type t = c.GetType(); m == null && t != null; t = t.BaseType)
                     m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(x => x.Name == message && x.GetParameters().Length == args.Length);
+                        .FirstOrDefault(x => x.Name == message && x.GetParameters().Length == 0);
                 messages[key] = m;
             }
-            if (m == null) return null;
-            try { return m.Invoke(c, args); }
+            if (m == null) return;
+            try { m.Invoke(c, null); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-            return null;
         }
 
         internal static void Guard(Action action)
