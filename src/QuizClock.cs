@@ -103,7 +103,7 @@ public class QuizClock : MonoBehaviour
 
             // Reaching zero shows the failure panel once and ends the loop; StopClock ends it
             // silently instead.
-            if (secs <= 0 )
+            if (mins <= 0 && secs <= 0 )
             {
 
                 label.text = $"0:00.0";

@@ -108,6 +108,19 @@ public class QuizTests : Play
     }
 
     [Fact]
+    public void TwoPenaltiesLandingOnAWholeMinuteDoNotEndTheQuiz()
+    {
+        Run("scene 2", "wait 3.7", "click SkeletonBtn", "wait 6.8");
+        var wrong = Basic.Where(n => n != Target).ToArray();
+        Run("tap " + wrong[0], "wait 3.7", "tap " + wrong[1], "wait 4.5");
+        Assert.StartsWith("1:00,", Text("ClockLabel"));
+        Run("wait 0.5");
+        Assert.StartsWith("0:59,", Text("ClockLabel"));
+        Assert.True(Quiz.clock.started);
+        Assert.NotEqual("Helaas", Text("Message"));
+    }
+
+    [Fact]
     public void SearchDrawsAnotherPartAndRestartsTheClock()
     {
         Draw();
