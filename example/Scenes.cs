@@ -396,7 +396,7 @@ public static class Scenes
         return asset;
     }
 
-    // Sets a field or property as the editor's loader does, private [SerializeField] ones too.
+    // Sets a field as the editor's loader does, private [SerializeField] ones too.
     static void Set(object target, string member, object value)
     {
         const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;

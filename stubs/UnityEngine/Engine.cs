@@ -15,7 +15,6 @@ namespace UnityEngine
         internal static readonly List<Component> components = new List<Component>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
-        static int nextOrder;
         static bool composing;
         internal static int frame;
 
@@ -28,17 +27,15 @@ namespace UnityEngine
             public int resumeFrame;
         }
 
-        internal static void Register(Component c)
-        {
-            c.order = nextOrder++;
-            components.Add(c);
-        }
-
         // Awake runs once a component's object is active in the hierarchy; while a scene is composed it waits.
         internal static void Wake(GameObject go)
         {
-            if (composing || !go.activeInHierarchy) return;
-            foreach (var c in components.Where(c => !c.awoken && c.gameObject.activeInHierarchy && IsUnder(c.transform, go.transform)).ToList())
+            if (!composing && go.activeInHierarchy) Awaken(c => IsUnder(c.transform, go.transform));
+        }
+
+        static void Awaken(Func<Component, bool> chosen)
+        {
+            foreach (var c in components.Where(c => !c.awoken && c.gameObject.activeInHierarchy && chosen(c)).ToList())
             {
                 c.awoken = true;
                 Send(c, "Awake");
@@ -57,11 +54,7 @@ namespace UnityEngine
             composing = true;
             try { build(); }
             finally { composing = false; }
-            foreach (var c in components.Where(c => !c.awoken && c.gameObject.activeInHierarchy).ToList())
-            {
-                c.awoken = true;
-                Send(c, "Awake");
-            }
+            Awaken(c => true);
         }
 
         // Calls a message method found by name, public or private; only the most derived declaration runs.

@@ -72,7 +72,7 @@ namespace UnityEngine
                 clone.gameObject = copy;
                 clone.awoken = clone.started = false;
                 copy.components.Add(clone);
-                Engine.Register(clone);
+                Engine.components.Add(clone);
                 map[c] = clone;
             }
             foreach (var child in s.children.ToArray())
@@ -118,7 +118,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
-            Engine.Register(c);
+            Engine.components.Add(c);
             Engine.Wake(this);
             return c;
         }
@@ -137,7 +137,6 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal int order;
         internal bool awoken, started;
 
         public GameObject gameObject { get; internal set; }
