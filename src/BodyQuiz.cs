@@ -163,6 +163,14 @@ public class BodyQuiz : MonoBehaviour
 
     public void FindRandomLabel()
     {
+        // Once every label of the loaded model has been drawn, its labels are loaded and shuffled again, and
+        // LoadData draws from them.
+        if (randomizedLabels.Count == 0 && selectedBodyType != BodyType.none)
+        {
+            LoadData(selectedBodyType == BodyType.skeleton ? "skeleton" : "muscles");
+            return;
+        }
+
         /// Show and animate the dice
         dice.ShowAndPlay();
         /// Hide the result panel
@@ -174,7 +182,7 @@ public class BodyQuiz : MonoBehaviour
         float countDown = 4f;
         // The tween runs index from the last entry down to 0 with OutQuad, so the shown names
         // change more slowly towards the end. It always finishes on 0, so the label drawn is the
-        // front of the list. If the list is empty, index starts at -1 and the lookup throws.
+        // front of the list.
         int index = randomizedLabels.Count - 1;
         /// Do the animation for the random labels
         Tween t = DOTween.To(() => index, x => index = x, 0, countDown).SetEase(Ease.OutQuad).OnUpdate(() =>
@@ -199,6 +207,8 @@ public class BodyQuiz : MonoBehaviour
     {
         WaitForSeconds wfs = new WaitForSeconds(1f);
         searchTimeLabel.enabled = true;
+        // Restores full alpha first, because the previous countdown left the label faded to 0.
+        searchTimeLabel.DOFade(1f, 0);
 
         // Shows 4, 3, 2, 1 at one second each. This matches the 4 s draw tween, so "Start!"
         // appears as the draw ends.
@@ -207,8 +217,6 @@ public class BodyQuiz : MonoBehaviour
             searchTimeLabel.text = string.Format("{0:0}", i);
             yield return wfs;
         }
-        // Restores full alpha first, because the previous countdown left the label faded to 0.
-        searchTimeLabel.DOFade(1f, 0);
         searchTimeLabel.DOFade(0f, 0.5f).SetDelay(0.4f);
         searchTimeLabel.text = string.Format("Start!");
         yield return new WaitForSeconds(1f);

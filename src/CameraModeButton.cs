@@ -24,9 +24,8 @@ public class CameraModeButton : MonoBehaviour {
     void OnClick()
     {
 
-        // Cycles none to rotate to move; once in move, further clicks do nothing because no branch
-        // handles CameraMode.move.
-        if (mode == CameraMode.none)
+        // Goes from none to rotate, then switches between rotate and move.
+        if (mode == CameraMode.none || mode == CameraMode.move)
         {
 
             mode = CameraMode.rotate;

@@ -20,12 +20,13 @@ public class QuizResult : MonoBehaviour
 
     /// <summary>
     /// Alternates between the incorrect and neutral sprites every half second for 3 s. For example,
-    /// 1.0 s gives 2 (incorrect) and 1.3 s gives 3 (neutral). It always ends on neutral.
+    /// 1.0 s gives 2 (incorrect) and 1.3 s gives 3 (neutral). It ends on neutral, unless a correct result or
+    /// StopBlinking ended it first.
     /// </summary>
     IEnumerator Blink()
     {
         float eTime = Time.time + 3.0f;
-        while (Time.time < eTime)
+        while (blink && Time.time < eTime)
         {
             if (Mathf.RoundToInt(Time.time * 2) % 2 == 0)
             {
@@ -37,7 +38,8 @@ public class QuizResult : MonoBehaviour
             }
             yield return null;
         }
-        image.sprite = neutral;
+        if (blink)
+            image.sprite = neutral;
     }
 
     public void StopBlinking()
@@ -59,6 +61,7 @@ public class QuizResult : MonoBehaviour
                 break;
             case QuizResultType.incorrect:
                 image.sprite = incorrect;
+                blink = true;
                 // Each wrong pick starts another Blink coroutine. Runs that overlap compute the
                 // same sprite from Time.time.
                 StartCoroutine(Blink());

@@ -93,6 +93,9 @@ public class QuizTests : Play
         Assert.Equal(0, Get<TMPro.TextMeshProUGUI>("PenaltyLabel").color.a, 3);
         Run("wait 1");
         Assert.Equal("NeutralSprite", Get<Image>("Result").sprite.name);
+
+        Run("tap " + Basic.First(n => n != Target && n != wrong), "tap " + Target, "wait 1");
+        Assert.Equal("CorrectSprite", Get<Image>("Result").sprite.name);
     }
 
     [Fact]
@@ -127,6 +130,7 @@ public class QuizTests : Play
         string first = Target;
         Run("click SearchBtn", "wait 0.1");
         Assert.Equal("4", Text("SearchTimeLabel"));
+        Assert.Equal(1, Get<TMPro.TextMeshProUGUI>("SearchTimeLabel").color.a, 3);
         Run("wait 5.5");
         Assert.NotEqual(first, Target);
         Assert.True(Quiz.clock.started);
@@ -135,7 +139,7 @@ public class QuizTests : Play
     }
 
     [Fact]
-    public void CameraModeGoesFromNoneToRotateToMove()
+    public void CameraModeGoesFromNoneToRotateAndSwitchesWithMove()
     {
         Draw();
         var mode = Get<CameraModeButton>("CameraModeBtn");
@@ -155,10 +159,14 @@ public class QuizTests : Play
         player.Step();
         Assert.False(EditorModels.instance.isRotating);
 
-        Run("click CameraModeBtn", "click CameraModeBtn");
+        Run("click CameraModeBtn");
         Assert.Equal(CameraMode.move, mode.mode);
         Assert.Equal("MoveSprite", Get<Image>("CameraModeBtn").sprite.name);
         Assert.True(Get<LeanCameraMove>("QuizCamera").enabled);
+        Run("click CameraModeBtn");
+        Assert.Equal(CameraMode.rotate, mode.mode);
+        Assert.Equal("RotateSprite", Get<Image>("CameraModeBtn").sprite.name);
+        Assert.False(Get<LeanCameraMove>("QuizCamera").enabled);
     }
 
     [Fact]
@@ -241,5 +249,7 @@ public class QuizTests : Play
             drawn.Add(Target);
         }
         Assert.Equal(Basic.OrderBy(n => n), drawn.OrderBy(n => n));
+        Assert.Contains("There are 5 labels used", Run("send BodyQuiz OnSelectModelClick 0", "wait 4.5"));
+        Assert.Contains(Target, Basic);
     }
 }
