@@ -22,6 +22,9 @@ public class Dice : MonoBehaviour {
 	
     public void ShowAndPlay() {
 
+        // A hide still fading out would disable the image when it ends.
+        mRenderer.DOKill();
+
         mRenderer.enabled = true;
 
         mRenderer.DOFade(1, 0.5f);

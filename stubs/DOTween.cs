@@ -23,7 +23,7 @@ namespace DG.Tweening
 
     public class Tween
     {
-        readonly Object target;
+        internal readonly Object target;
         readonly bool hasTarget;
         readonly float duration;
         readonly Func<Action<float>> begin;
@@ -87,7 +87,7 @@ namespace DG.Tweening
         internal static void Step(float dt)
         {
             foreach (var t in tweens.ToList())
-                if (t.Step(dt)) tweens.Remove(t);
+                if (tweens.Contains(t) && t.Step(dt)) tweens.Remove(t);
         }
     }
 
@@ -155,6 +155,9 @@ namespace DG.Tweening
                 return k => target.color = new Color(from.r + (endValue.r - from.r) * k, from.g + (endValue.g - from.g) * k,
                     from.b + (endValue.b - from.b) * k, from.a + (endValue.a - from.a) * k);
             });
+
+        // Ends the target's tweens where they stand, without their callbacks.
+        public static int DOKill(this Component target) => DOTween.tweens.RemoveAll(t => (object)t.target == target);
 
         public static Tween DOFade(this CanvasGroup target, float endValue, float duration) =>
             Fade(target, () => target.alpha, a => target.alpha = a, endValue, duration);
