@@ -95,6 +95,9 @@ public static class Scenes
         var pointer = cam.AddComponent<PRIRONO.Pointer>();
         Set(pointer, "lineRenderer", line);
         Set(pointer, "controllerLabel", Text("ControllerLabel", canvas));
+        // Everything for the line; interactables put themselves on layer 9.
+        Set(pointer, "EverythingMask", (LayerMask)~0);
+        Set(pointer, "IneractableMask", (LayerMask)(1 << 9));
 
         var bodyTypesBtn = Btn("BodyTypesMenuBtn", canvas, -400, -800);
         var extremitiesBtn = Btn("ExtremitiesMenuBtn", canvas, 400, -800);

@@ -31,7 +31,7 @@ public class EditorBodyPart : MonoBehaviour
         mRenderer = GetComponent<MeshRenderer>();
         meshCollider = GetComponent<MeshCollider>();
 
-        center = transform.TransformPoint(mRenderer.bounds.center);
+        center = mRenderer.bounds.center;
         // A default label whose target is this centre. InitLabelData may replace it.
         labelData = new JSONLabel();
         labelData.objectTarget.SetPosition(center.x, center.y, center.z);

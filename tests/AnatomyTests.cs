@@ -156,6 +156,24 @@ public class AnatomyTests : Play
         Assert.False(Get<PointerInteractable>("sternum").isHovering);
         Assert.Equal("", Text("InfoLabel"));
         Assert.Equal("Base", Material("sternum"));
+
+        Run("look 0 1.3 0", "wait 0.1");
+        var wall = new GameObject("Wall", typeof(BoxCollider), typeof(MeshRenderer));
+        wall.transform.position = new Vector3(0, 1.3f, -1);
+        Run("wait 0.1");
+        Assert.True(Get<PointerInteractable>("sternum").isHovering);
+    }
+
+    [Fact]
+    public void PartsCentreOnTheirWorldBounds()
+    {
+        Run("scene 1", "wait 0.1");
+        var part = new GameObject("bone");
+        part.transform.position = new Vector3(1, 0, 0);
+        part.transform.rotation = Quaternion.AngleAxis(90, Vector3.up);
+        part.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, Vector3.one) };
+        part.AddComponent<MeshRenderer>();
+        Near(new Vector3(1, 0, 0), part.AddComponent<EditorBodyPart>().center);
     }
 
     [Fact]

@@ -139,7 +139,7 @@ namespace PRIRONO
 			if (currentOrigin)
 			{
 				Ray ray = new Ray(currentOrigin.position, currentOrigin.forward);
-				Physics.Raycast(ray, out hit, Distance);
+				Physics.Raycast(ray, out hit, Distance, layer);
 				return hit;
 			}
 			else

@@ -32,7 +32,7 @@ namespace UnityEngine
     public static class Physics
     {
         public static bool Raycast(Ray ray, float maxDistance, int layerMask) => Cast(ray, maxDistance, layerMask, out _);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Cast(ray, maxDistance, ~0, out hitInfo);
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0) => Cast(ray, maxDistance, layerMask, out hitInfo);
         public static bool Raycast(Vector3 origin, Vector3 direction) => Cast(new Ray(origin, direction), float.MaxValue, ~0, out _);
 
         // The nearest active collider in the mask whose world bounds the ray enters within the distance.
