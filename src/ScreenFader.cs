@@ -29,6 +29,10 @@ public class ScreenFader : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(this.canvasGroup);
 			this.canvasGroup = null;
+			if (callback != null)
+			{
+				callback();
+			}
 		});
 	}
 

@@ -97,13 +97,12 @@ public class VideoScreen : MonoBehaviour
 
 		WaitForSeconds waitTime = new WaitForSeconds(1);
 
-		// The break ends the loop after one yield, so playback starts at most one second after
-		// Prepare.
+		// Waits a second at a time until the clip is prepared, so playback starts at most one second
+		// after it is ready.
 		while (!videoPlayer.isPrepared)
 		{
 			Debug.Log("Preparing Video");
 			yield return waitTime;
-			break;
 		}
 
 		Debug.Log("Done Preparing Video");

@@ -60,13 +60,25 @@ public class SceneTests : Play
     }
 
     [Fact]
+    public void VideoScreenWaitsForASlowClip()
+    {
+        Run("scene 2", "wait 0.1");
+        ((VideoClip)Scenes.assets.Find(a => a.name == "IntroClip")).prepareTime = 1.5f;
+        Run("send VideoScreen Init IntroClip done", "wait 1.1");
+        Assert.False(Get<VideoPlayer>("VideoScreen").isPlaying);
+        Run("wait 1");
+        Assert.True(Get<VideoPlayer>("VideoScreen").isPlaying);
+        Assert.Equal("IntroClip", Get<RawImage>("VideoScreen").texture.name);
+    }
+
+    [Fact]
     public void ScreenFaderShowsAndHides()
     {
         Run("scene 0", "send ScreenFader Show x");
         Assert.Equal(0, Get<CanvasGroup>("ScreenFader").alpha);
         Run("wait 1.5");
         Assert.Equal(0.5f, Get<CanvasGroup>("ScreenFader").alpha, 1);
-        Run("wait 0.6");
+        Assert.Contains("callback", Run("wait 0.6"));
         Assert.Null(Get<CanvasGroup>("ScreenFader"));
         Run("send ScreenFader Hide x", "wait 0.4");
         Assert.True(Get<CanvasGroup>("ScreenFader").alpha > 0);

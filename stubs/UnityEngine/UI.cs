@@ -115,7 +115,11 @@ namespace UnityEngine.Video
     public enum VideoSource { VideoClip }
     public enum VideoAudioOutputMode { AudioSource = 1 }
 
-    public class VideoClip : Object { }
+    public class VideoClip : Object
+    {
+        // How long the device takes to prepare the clip: none unless a host or test sets it.
+        internal float prepareTime;
+    }
 
     public class VideoPlayer : Behaviour
     {
@@ -123,17 +127,20 @@ namespace UnityEngine.Video
         public VideoSource source { get; set; }
         public VideoAudioOutputMode audioOutputMode { get; set; }
         public VideoClip clip { get; set; }
-        public bool isPrepared { get; private set; }
+        float readyAt = float.MaxValue;
+        Texture frames;
+        public bool isPrepared => clip && Time.time >= readyAt;
         public bool isPlaying { get; private set; }
-        public Texture texture { get; private set; }
+        public Texture texture => isPrepared ? frames : null;
 
         public void EnableAudioTrack(ushort trackIndex, bool enabled) { }
         public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { }
 
+        // The clip is prepared once its prepare time has passed.
         public void Prepare()
         {
-            isPrepared = clip;
-            texture = clip ? new Texture { name = clip.name } : null;
+            readyAt = clip ? Time.time + clip.prepareTime : float.MaxValue;
+            frames = clip ? new Texture { name = clip.name } : null;
         }
 
         public void Play() => isPlaying = true;
