@@ -7,8 +7,6 @@ using UnityEngine.UI;
 using Lean.Touch;
 using DG.Tweening.Core;
 
-using RandomGG = UnityEngine.Random;
-using JsonUtility = UnityEngine.JsonUtility;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -135,11 +133,11 @@ public class BodyQuiz : MonoBehaviour
         Debug.LogFormat("There are {0} labels used", tempRandomList.Count);
 
         // Seeds with the milliseconds since startup, so 2.5 s gives 2500.
-        RandomGG.InitState(Mathf.RoundToInt(Time.time * 1000));
+        Random.InitState(Mathf.RoundToInt(Time.time * 1000));
         // Draws without replacement. This yields a random order and uses each label once.
         while (tempRandomList.Count > 1)
         {
-            int rdnIndex = RandomGG.Range(0, tempRandomList.Count);
+            int rdnIndex = Random.Range(0, tempRandomList.Count);
             randomizedLabels.Add(tempRandomList[rdnIndex]);
             tempRandomList.RemoveAt(rdnIndex);
         }
@@ -158,7 +156,7 @@ public class BodyQuiz : MonoBehaviour
         float camZoom = leanCamMove.GetComponent<LeanCameraZoom>().Zoom;
         // Animates the zoom from its current value to 19 over one second. Each step writes the
         // value back to the component.
-        Tween t2 = DOTween.To(() => camZoom, x => camZoom = x, 19f, 1.0f).OnUpdate(() => leanCamMove.GetComponent<LeanCameraZoom>().Zoom = camZoom);
+        DOTween.To(() => camZoom, x => camZoom = x, 19f, 1.0f).OnUpdate(() => leanCamMove.GetComponent<LeanCameraZoom>().Zoom = camZoom);
     }
 
     public void FindRandomLabel()
@@ -218,7 +216,7 @@ public class BodyQuiz : MonoBehaviour
             yield return wfs;
         }
         searchTimeLabel.DOFade(0f, 0.5f).SetDelay(0.4f);
-        searchTimeLabel.text = string.Format("Start!");
+        searchTimeLabel.text = "Start!";
         yield return new WaitForSeconds(1f);
         searchTimeLabel.enabled = false;
         // Hide the start panel

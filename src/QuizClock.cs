@@ -106,7 +106,7 @@ public class QuizClock : MonoBehaviour
             if (mins <= 0 && secs <= 0 )
             {
 
-                label.text = $"0:00.0";
+                label.text = "0:00.0";
                 BodyQuiz.instance.startPanel.ShowFailed();
 
                 break;
