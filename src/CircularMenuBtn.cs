@@ -56,6 +56,4 @@ public class CircularMenuBtn : MonoBehaviour {
     /// </summary>
     public Action<RadialMenuBtnTypes, BodyTypes, ExtremityTypes > OnClick = (a,b,c) => { };
 
-    static Action<RadialMenuBtnTypes, BodyTypes, ExtremityTypes> bc;
-
 }
