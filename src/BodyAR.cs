@@ -44,7 +44,7 @@ public class BodyAR : MonoBehaviour
                         LoadData("skeleton");
 
                     EditorModels.instance.ActivateModel(bodyType, labelStructure, ViewMode.augmentedReality, 
-                        selectedBodyType == BodyTypes.skeleton ? false : true);
+                        selectedBodyType != BodyTypes.skeleton);
                     break;
                 }
 
@@ -55,7 +55,7 @@ public class BodyAR : MonoBehaviour
                     if (selectedBodyType != BodyTypes.muscle)
                         LoadData("muscles");
 
-                    EditorModels.instance.ActivateModel(bodyType, labelStructure, ViewMode.augmentedReality, selectedBodyType == BodyTypes.muscle ? false : true);
+                    EditorModels.instance.ActivateModel(bodyType, labelStructure, ViewMode.augmentedReality, selectedBodyType != BodyTypes.muscle);
                     break;
                 }
 

@@ -11,7 +11,6 @@ public class CircularMenu : MonoBehaviour
     [SerializeField] private bool showOnStart;
     [SerializeField] private bool isExtremityBtn;
 
-    private static Action az;
     private float radius = 160f;
     private int numberOfObjects = 5;
     public float offset = -1f;
@@ -98,7 +97,7 @@ public class CircularMenu : MonoBehaviour
                 if (isExtremityBtn)
                     dependencyBtn.interactable = true;
                 else
-                    dependencyBtn.interactable = (EditorModels.instance.selectedBodyType == BodyTypes.muscle || EditorModels.instance.selectedBodyType == BodyTypes.skeleton) ? true : false;
+                    dependencyBtn.interactable = EditorModels.instance.selectedBodyType == BodyTypes.muscle || EditorModels.instance.selectedBodyType == BodyTypes.skeleton;
                 break;
 
             case RadialMenuBtnTypes.bodyPart:
@@ -108,7 +107,7 @@ public class CircularMenu : MonoBehaviour
 
             case RadialMenuBtnTypes.bodyType:
                 BodyAR.instance.OnSelectModelClick(bodyType);
-                dependencyBtn.interactable = (bodyType == BodyTypes.muscle || bodyType == BodyTypes.skeleton) ? true : false;
+                dependencyBtn.interactable = bodyType == BodyTypes.muscle || bodyType == BodyTypes.skeleton;
                 break;
         }
 
