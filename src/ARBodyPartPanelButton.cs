@@ -33,9 +33,9 @@ public class ARBodyPartPanelButton : MonoBehaviour
     /// <summary>
     /// Must run before the first click, because OnButtonClick uses bodyPartPanel.
     /// </summary>
-    public void Init(ARBodyPartPanel startPanel)
+    public void Init(ARBodyPartPanel bodyPartPanel)
     {
-        bodyPartPanel = startPanel;
+        this.bodyPartPanel = bodyPartPanel;
     }
 
     private void OnButtonClick()

@@ -4,30 +4,30 @@ using UnityEngine.UI;
 
 public class Dice : MonoBehaviour {
 
-	Image mRenderer;
+	Image image;
     Animator animator;
 
     void Start () {
 
-        mRenderer = GetComponent<Image>();
+        image = GetComponent<Image>();
 
         animator = GetComponent<Animator>();
 
         // A zero-duration fade sets alpha to 0 at once, so ShowAndPlay always fades in from fully
         // transparent.
-        mRenderer.DOFade(0, 0);
-        mRenderer.enabled = false;
+        image.DOFade(0, 0);
+        image.enabled = false;
 
     }
 	
     public void ShowAndPlay() {
 
         // A hide still fading out would disable the image when it ends.
-        mRenderer.DOKill();
+        image.DOKill();
 
-        mRenderer.enabled = true;
+        image.enabled = true;
 
-        mRenderer.DOFade(1, 0.5f);
+        image.DOFade(1, 0.5f);
 
         animator.SetTrigger("roll");
 
@@ -37,9 +37,9 @@ public class Dice : MonoBehaviour {
 
         // The Image is only disabled after the fade ends, otherwise it would vanish before fading
         // out.
-        mRenderer.DOFade(0, 0.5f).OnComplete(()=> {
+        image.DOFade(0, 0.5f).OnComplete(()=> {
 
-            mRenderer.enabled = false;
+            image.enabled = false;
 
         });
 

@@ -42,10 +42,10 @@ public class EditorBodyPart : MonoBehaviour
 
     private void Start()
     {
-        // An extremity of 0 is always hidden. Another body type or fullbody shows the part.
+        // An extremity of none is always hidden. Another body type or fullbody shows the part.
         // Otherwise it is shown only when the extremity matches.
         EditorModels.instance.hideFromSelectedPart += (BodyTypes bodyType, ExtremityTypes extremity)=> {
-            if (this.partOfExtremity == 0) {
+            if (this.partOfExtremity == ExtremityTypes.none) {
                 gameObject.SetActive(false);
                 return;
             }

@@ -381,7 +381,7 @@ public class EditorModels : MonoBehaviour
     {
         // A collision mesh 1000 units or more away never matches, and the method returns null.
         float currentMin = 1000;
-        int _closestObject = -1;
+        int closestObject = -1;
         for (int i = 0; i < collisionTree.childCount; i++)
         {
             if(used[i])
@@ -394,15 +394,15 @@ public class EditorModels : MonoBehaviour
 
             if (distance < currentMin)
             {
-                _closestObject = i;
+                closestObject = i;
                 currentMin = distance;
             }
         }
 
-        if (_closestObject >= 0)
+        if (closestObject >= 0)
         {
-            used[_closestObject] = true;
-            return collisionTree.GetChild(_closestObject).GetComponent<MeshFilter>().sharedMesh;
+            used[closestObject] = true;
+            return collisionTree.GetChild(closestObject).GetComponent<MeshFilter>().sharedMesh;
         }
         return null;
     }
