@@ -11,9 +11,9 @@ public class ScreenFader : MonoBehaviour
 	private void Awake()
 	{
 		// The first fader to wake keeps the shared slot.
-		if (ScreenFader.instance == null)
+		if (instance == null)
 		{
-			ScreenFader.instance = this;
+			instance = this;
 		}
 	}
 
@@ -23,12 +23,12 @@ public class ScreenFader : MonoBehaviour
 
 	public void Show(Action callback)
 	{
-		this.canvasGroup = base.gameObject.AddComponent<CanvasGroup>();
-		this.canvasGroup.alpha = 0f;
-		this.canvasGroup.DOFade(1f, 1f).SetDelay(1f).OnComplete(delegate
+		canvasGroup = gameObject.AddComponent<CanvasGroup>();
+		canvasGroup.alpha = 0f;
+		canvasGroup.DOFade(1f, 1f).SetDelay(1f).OnComplete(delegate
 		{
-			UnityEngine.Object.Destroy(this.canvasGroup);
-			this.canvasGroup = null;
+			Destroy(canvasGroup);
+			canvasGroup = null;
 			if (callback != null)
 			{
 				callback();
@@ -38,12 +38,12 @@ public class ScreenFader : MonoBehaviour
 
 	public void Hide(Action callback)
 	{
-		if (this.canvasGroup == null)
+		if (canvasGroup == null)
 		{
 			// A new CanvasGroup starts fully opaque, so this fade runs from 1 to 0.
-			this.canvasGroup = base.gameObject.AddComponent<CanvasGroup>();
+			canvasGroup = gameObject.AddComponent<CanvasGroup>();
 		}
-		this.canvasGroup.DOFade(0f, 0.5f).OnComplete(delegate
+		canvasGroup.DOFade(0f, 0.5f).OnComplete(delegate
 		{
 			if (callback != null)
 			{
